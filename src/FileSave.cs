@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.IO;
+
+public class FileSave : MonoBehaviour
+{
+	public int highScore;
+	public int numGames;
+
+	void Awake ()
+	{
+		if (File.Exists (FileName ())) {
+			string[] lines = File.ReadAllLines (FileName ());
+			highScore = int.Parse (lines [0]);
+			numGames = int.Parse (lines [1]);
+		}
+	}
+
+	public void Save ()
+	{
+		File.WriteAllLines (FileName (), new string[] { string.Empty + highScore, string.Empty + numGames });
+	}
+
+	string FileName ()
+	{
+		return Path.Combine (Application.persistentDataPath, "save.txt");
+	}
+}
