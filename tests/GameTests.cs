@@ -75,6 +75,7 @@ public class GameTests
 		Program.Do ("wait 0.5");
 		Assert.Equal ("2", Text ("roundText"));
 		PlayTo (3);
+		// swipes [i] goes in direction i + 1, so this is never the command.
 		Program.Do ("swipe " + swipes [Program.game.command % 4]);
 		Assert.Equal ("WRONG!", Text ("startText"));
 		Program.Do ("wait 2");
