@@ -136,7 +136,7 @@ public class SwipeDetection : MonoBehaviour
 				swipeNumber = 1;
 			}
 
-			if (swipeNumber > 0) {
+			if (swipeNumber > 0 && !nextRound) {
 			
 				// Round 1 sets no command, so any recognised swipe passes it.
 				if (numRounds == 1) {
@@ -233,13 +233,17 @@ public class SwipeDetection : MonoBehaviour
 			commandText.text = "SWIPE";
 			InvokeRepeating ("ReduceTimer", 0.5f, 0.5f);
 		} else {
-			// Round 7 pauses the timer ticks for the 2 s blue intro, then restarts them.
+			// Round 7 pauses the timer ticks for the 2 s blue intro, then restarts them unless a
+			// swipe during the intro has ended the game.
 			if (numRounds == 7) {
 				CancelInvoke ();
 				scorePanel.SetActive (false);
 				rightBrain.SetActive (true);
 				yield return new WaitForSeconds (2.0f);
 				rightBrain.SetActive (false);
+				if (!gameStart) {
+					yield break;
+				}
 				scorePanel.SetActive (true);
 				InvokeRepeating ("ReduceTimer", 0.5f, 0.5f);
 			}

@@ -95,6 +95,14 @@ public class GameTests
 		Assert.True (Shows ("rightBrainImage") && Shows ("scorePanel") && !Shows ("rightBrain"));
 		Assert.NotEqual ("", Text ("commandBlue"));
 		Assert.Equal ("5", Text ("startText"));
+		// A wrong swipe during the intro ends the game once, and the timer stays stopped.
+		Program.Build (folder);
+		Start ();
+		PlayTo (7);
+		Program.Do ("swipe " + swipes [Program.game.command % 4]);
+		Program.Do ("wait 7");
+		Assert.Equal (1, Program.game.fs.numGames);
+		Assert.False (Shows ("rightBrain") || Shows ("scorePanel"));
 	}
 
 	[Fact]
