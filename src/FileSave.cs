@@ -17,7 +17,7 @@ public class FileSave : MonoBehaviour
 
 	public void Save ()
 	{
-		File.WriteAllLines (FileName (), new string[] { string.Empty + highScore, string.Empty + numGames });
+		File.WriteAllLines (FileName (), new string[] { highScore.ToString (), numGames.ToString () });
 	}
 
 	string FileName ()

@@ -90,7 +90,7 @@ public class SwipeDetection : MonoBehaviour
 		numRounds = 0;
 		score = 0;
 		multiplier = 5;
-		scoreText.text = string.Empty + score;
+		scoreText.text = score.ToString ();
 
 		StartCoroutine (setRound ());
 		gameStart = true;
@@ -226,7 +226,7 @@ public class SwipeDetection : MonoBehaviour
 
 		startText.text = string.Empty;
 		commandText.text = string.Empty;
-		roundText.text = string.Empty + numRounds;
+		roundText.text = numRounds.ToString ();
 
 		if (numRounds == 1) {
 			multiplier = 0;
@@ -300,7 +300,7 @@ public class SwipeDetection : MonoBehaviour
 		}
 
 		print ("Stime is " + sTime);
-		startText.text = sTime + string.Empty;
+		startText.text = sTime.ToString ();
 	
 	}
 
@@ -316,7 +316,7 @@ public class SwipeDetection : MonoBehaviour
 			if (sTime > 1) {
 				sTime--;
 				print ("Stime is " + sTime);
-				startText.text = sTime + string.Empty;
+				startText.text = sTime.ToString ();
 			} else {
 				startText.fontSize = 35;
 				startText.text = "TIME OVER!";
@@ -328,7 +328,7 @@ public class SwipeDetection : MonoBehaviour
 			score += sTime * multiplier;
 			StartCoroutine (setRound ());
 			swipeNumber = 0;
-			scoreText.text = string.Empty + score;
+			scoreText.text = score.ToString ();
 			nextRound = false;
 		}
 	}
